@@ -73,8 +73,7 @@ namespace OBRALIO.Cases.Checker
                 answer.SetAlert(HttpStatusCode.InternalServerError, false, ex.Message);
             }
 
-            string json = JsonConvert.SerializeObject(answer);
-            return json;
+            return JsonConvert.SerializeObject(answer);
         }
     }
 }

@@ -37,9 +37,8 @@ namespace OBRALIO.Controllers.InterviewerControllers
                 {
                     // The engine's alert replaces the default one, so a search failure surfaces
                     // through it rather than as an exception.
-                    List<OBRALIO.InterviewerEngine.Models.Output.Content> contents = UMKBWorker.Search(container.Text, container.Levels, libs, out Alert alert);
+                    answer.result = UMKBWorker.Search(container.Text, container.Levels, libs, out Alert alert);
                     answer.Alert = alert;
-                    answer.result = contents;
                 }
                 else answer.Alert = container.Alert;
             }
@@ -49,8 +48,7 @@ namespace OBRALIO.Controllers.InterviewerControllers
                 answer.SetAlert(HttpStatusCode.InternalServerError, false, ex.Message);
             }
 
-            string json = JsonConvert.SerializeObject(answer);
-            return json;
+            return JsonConvert.SerializeObject(answer);
         }
         
 
